@@ -1,0 +1,36 @@
+using System.Windows;
+using Codify.Controls;
+using Codify.Properties;
+using Microsoft.Samples.CommandLine;
+
+namespace Codify.Model
+{
+    public class MainModel : AbSettings.ViewModelBase
+    {
+        public static MainModel _instance;
+
+        public static MainModel Instance
+        {
+            get { return _instance; }
+        }
+
+
+        private AbGui.FormSwitcher _formSwitcher;
+
+        public AbGui.FormSwitcher FormSwitcher
+        {
+            get { return _formSwitcher; }
+            set
+            {
+                _formSwitcher = value;
+                InvokePropertyChanged("FormSwitcher");
+            }
+        }
+
+        public MainModel(AbGui.FormSwitcher control)
+        {
+            _instance = this;
+            _formSwitcher = control;
+        }
+    }
+}
