@@ -1,7 +1,5 @@
 using System.Windows;
 using Codify.Controls;
-using Codify.Properties;
-using Microsoft.Samples.CommandLine;
 
 namespace Codify.Model
 {

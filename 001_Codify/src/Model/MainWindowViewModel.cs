@@ -4,7 +4,6 @@ using AbGui.Controls.NotifyIcon;
 using AbGui.NotifyIcon;
 using AbSettings;
 using C = AbSettings.G;
-using AbSettings.Properties;
 using Codify.Controls;
 using Codify.Controls.Dialogs;
 using Codify.Controls.Forms;

@@ -1,4 +1,3 @@
-using Codify.Extensions;
 using AbSettings;
 using System;
 using System.Diagnostics;
