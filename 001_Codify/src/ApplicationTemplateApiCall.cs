@@ -11,7 +11,7 @@ namespace Codify
     class ApplicationTemplateApiCall: AbApiCall
     {
         /// <summary>
-        /// Each ChangeApiKeyTo command is logged first, then every command, including those, is
+        /// Each ChangeApiKeyTo command is applied first, then every command, including those, is
         /// still passed to the default handling.
         /// </summary>
         protected override void HandleCommands()
@@ -25,7 +25,7 @@ namespace Codify
             base.HandleCommands();
         }
 
-        // Logs a key change request carrying a non-empty value
+        // Stores the API key that a key change request carries, when it is not empty
         protected virtual void HandleElementChangeApiKeyTo(XElement xml)
         {
             if (xml == null) return;
@@ -34,6 +34,7 @@ namespace Codify
             if (string.IsNullOrWhiteSpace(newApiKey)) return;
 
             G.log("Replacing key ");
+            G.S.ApiKey = newApiKey;
             G.log("Key replaced with ");
         }
 
