@@ -13,7 +13,7 @@ namespace Codify.Tests
     /// </summary>
     public abstract class IsolatedFolders
     {
-        protected static readonly string Root = Path.Combine(Path.GetTempPath(), "codify-tests-" + Guid.NewGuid().ToString("N"));
+        private static readonly string Root = Path.Combine(Path.GetTempPath(), "codify-tests-" + Guid.NewGuid().ToString("N"));
 
         static IsolatedFolders()
         {
