@@ -20,6 +20,11 @@ namespace Codify.Tests
             Assert.Equal("Value 1", two["String 1"]);
             Assert.Equal("Value 2", two["String 2"]);
             Assert.Empty(RoundTrip(new SerializableDictionary<string, string>()));
+
+            string xml = SerializationHelper.Serialize(new SerializableDictionary<string, string> { { "Grüße", "Ærø €" } });
+            Assert.StartsWith("<?xml", xml, StringComparison.Ordinal);
+            Assert.Contains("<string>Grüße</string>", xml);
+            Assert.Equal("Ærø €", RoundTrip(new SerializableDictionary<string, string> { { "Grüße", "Ærø €" } })["Grüße"]);
         }
     }
 }

@@ -61,9 +61,9 @@ namespace System
                 ms.Read(bytes, 0, bytes.Length);
                 ms.Close();
 
-                // Deserialize turns the string back into bytes with the same Encoding.Default, so
-                // the two methods must keep using the same encoding.
-                return System.Text.Encoding.Default.GetString(bytes);
+                // The serializer writes UTF-8, perhaps with a byte-order mark; Deserialize turns the
+                // string back into UTF-8 bytes, so the two methods must keep using the same encoding.
+                return System.Text.Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF');
             }
         }
 
@@ -77,7 +77,7 @@ namespace System
         {
             using (MemoryStream ms = new MemoryStream())
             {
-                byte[] data = System.Text.Encoding.Default.GetBytes(xml);
+                byte[] data = System.Text.Encoding.UTF8.GetBytes(xml);
                 ms.Write(data, 0, data.Length);
                 // Rewind after writing, or the serializer starts at the end of the stream and
                 // finds no root element.
