@@ -114,11 +114,17 @@ namespace Codify.Model
                 CryptoHelper.DecryptFile(SourceFilePath, DestinationFile, "PASSWORD_STORE_KEY_PLACEHOLDER");
 
                 Stream openFileStream = File.Open(DestinationFile, FileMode.Open);
-                XmlSerializer deserializer = new XmlSerializer(typeof(ObservableCollection<PasswordEntry>));
-                
-                _entries = (ObservableCollection<PasswordEntry>)deserializer.Deserialize(openFileStream);
-                openFileStream.Close();
-                File.Delete(DestinationFile);
+                try
+                {
+                    XmlSerializer deserializer = new XmlSerializer(typeof(ObservableCollection<PasswordEntry>));
+
+                    _entries = (ObservableCollection<PasswordEntry>)deserializer.Deserialize(openFileStream);
+                }
+                finally
+                {
+                    openFileStream.Close();
+                    File.Delete(DestinationFile);
+                }
 
             }
             else
@@ -146,12 +152,19 @@ namespace Codify.Model
             String DestinationFileCrypted = PasswordPath + "CodifyPasswords.xml.crypted";
 
             Stream openFileStream = File.Open(DestinationFile, FileMode.Create);
-            XmlSerializer serializer = new XmlSerializer(typeof(ObservableCollection<PasswordEntry>));
-            serializer.Serialize(openFileStream, PasswordEntries);
-            openFileStream.Close();
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(ObservableCollection<PasswordEntry>));
+                serializer.Serialize(openFileStream, PasswordEntries);
+                openFileStream.Close();
 
-            CryptoHelper.EncryptFile(DestinationFile, DestinationFileCrypted, "PASSWORD_STORE_KEY_PLACEHOLDER");
-            File.Delete(DestinationFile);
+                CryptoHelper.EncryptFile(DestinationFile, DestinationFileCrypted, "PASSWORD_STORE_KEY_PLACEHOLDER");
+            }
+            finally
+            {
+                openFileStream.Close();
+                File.Delete(DestinationFile);
+            }
         }
 
         public void AddPasswordEntry(PasswordEntry entry)
