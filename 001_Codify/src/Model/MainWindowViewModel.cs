@@ -638,6 +638,15 @@ namespace Codify.Model
                 }));
                 return;
             }
+            catch (IOException ioexception)
+            {
+                Application.Current.Dispatcher.BeginInvoke(new ThreadStart(() =>
+                {
+                    MainWindow.Instance.toggleLoadingProgress(false);
+                    showBalloon(ioexception.Message);
+                }));
+                return;
+            }
             catch(System.Security.Cryptography.CryptographicException) 
             {
                 Application.Current.Dispatcher.BeginInvoke(new ThreadStart(() =>
@@ -681,6 +690,15 @@ namespace Codify.Model
                 {
                     MainWindow.Instance.toggleLoadingProgress(false);
                     showBalloon(AbSettings.Language.Instance.NoPermission);
+                }));
+                return;
+            }
+            catch (IOException ioexception)
+            {
+                Application.Current.Dispatcher.BeginInvoke(new ThreadStart(() =>
+                {
+                    MainWindow.Instance.toggleLoadingProgress(false);
+                    showBalloon(ioexception.Message);
                 }));
                 return;
             }
