@@ -24,7 +24,8 @@ namespace Codify.Tests
             string xml = SerializationHelper.Serialize(new SerializableDictionary<string, string> { { "Grüße", "Ærø €" } });
             Assert.StartsWith("<?xml", xml, StringComparison.Ordinal);
             Assert.Contains("<string>Grüße</string>", xml);
-            Assert.Equal("Ærø €", RoundTrip(new SerializableDictionary<string, string> { { "Grüße", "Ærø €" } })["Grüße"]);
+            Assert.Equal("Ærø €", ((SerializableDictionary<string, string>)SerializationHelper.Deserialize(
+                typeof(SerializableDictionary<string, string>), xml))["Grüße"]);
         }
     }
 }
