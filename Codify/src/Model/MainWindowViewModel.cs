@@ -3,7 +3,6 @@ using AbGui.Commands;
 using AbGui.Controls.NotifyIcon;
 using AbGui.NotifyIcon;
 using AbSettings;
-using C = AbSettings.G;
 using Codify.Controls;
 using Codify.Controls.Dialogs;
 using Codify.Controls.Forms;
@@ -103,7 +102,7 @@ namespace Codify.Model
 
         static ObservableCollection<PasswordEntry> DeserializePasswordEntries()
         {
-            ObservableCollection<PasswordEntry> _entries;
+            ObservableCollection<PasswordEntry> entries;
             String PasswordPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Obrotia\\Codify";
 
             if (File.Exists(PasswordPath + "\\CodifyPasswords.xml.crypted"))
@@ -118,7 +117,7 @@ namespace Codify.Model
                 {
                     XmlSerializer deserializer = new XmlSerializer(typeof(ObservableCollection<PasswordEntry>));
 
-                    _entries = (ObservableCollection<PasswordEntry>)deserializer.Deserialize(openFileStream);
+                    entries = (ObservableCollection<PasswordEntry>)deserializer.Deserialize(openFileStream);
                 }
                 finally
                 {
@@ -129,10 +128,10 @@ namespace Codify.Model
             }
             else
             {
-                _entries = new ObservableCollection<PasswordEntry>();
+                entries = new ObservableCollection<PasswordEntry>();
             }
 
-            return _entries;
+            return entries;
         }
 
         public ObservableCollection<PasswordEntry> PasswordEntries
@@ -753,7 +752,7 @@ namespace Codify.Model
                     MainWindow.Instance.toggleLoadingProgress(true);
                     FileName = fileDialog.FileName;
                     // Queue a threaded job to encrypt the file
-                    ThreadPool.QueueUserWorkItem(dg =>
+                    ThreadPool.QueueUserWorkItem(state =>
                     {
                         encryptFile();
                     });
@@ -799,7 +798,7 @@ namespace Codify.Model
                     MainWindow.Instance.toggleLoadingProgress(true);
                     FileName = fileDialog.FileName;
                     // Queue a threaded job to decrypt the file
-                    ThreadPool.QueueUserWorkItem(dg =>
+                    ThreadPool.QueueUserWorkItem(state =>
                     {
                         decryptFile();
                     });
