@@ -20,15 +20,13 @@ namespace Codify.Controls
         {
             this.InitializeComponent();
 
-            var overviewViewModel = new OverviewModel();
-            DataContext = overviewViewModel;
+            DataContext = new OverviewModel();
 
             // Show does not wait for the wizard, so the flag is cleared right after it opens and
             // the wizard appears only on the first construction.
             if (G.Sk.GetValue("IsFirstRun", true))
             {
-                var wizardView = new WizardView();
-                wizardView.Show();
+                new WizardView().Show();
                 G.Sk.SetEntry("IsFirstRun", false);
             }
         }

@@ -363,9 +363,7 @@ namespace Codify.Model
                 fileDialog.DefaultExt = ".txt";
                 fileDialog.Filter = "Text (.txt)|*.txt";
 
-                Nullable<bool> dialogResult = fileDialog.ShowDialog();
-
-                if (dialogResult == true)
+                if (fileDialog.ShowDialog() == true)
                 {
                     MainText = File.ReadAllText(fileDialog.FileName);
                 }
@@ -389,9 +387,7 @@ namespace Codify.Model
                 fileDialog.DefaultExt = ".txt";
                 fileDialog.Filter = "Text (.txt)|*.txt";
 
-                Nullable<bool> dialogResult = fileDialog.ShowDialog();
-
-                if (dialogResult == true)
+                if (fileDialog.ShowDialog() == true)
                 {
                     File.WriteAllText(fileDialog.FileName, MainText);
                     return;
@@ -540,8 +536,7 @@ namespace Codify.Model
 
                 try
                 {
-                    String resultCrypted = CryptoHelper.Encrypt(MainText, EncryptionPassword);
-                    MainText = ":" + resultCrypted + ":";
+                    MainText = ":" + CryptoHelper.Encrypt(MainText, EncryptionPassword) + ":";
                 }
                 catch (FormatException) { MainWindow.Instance.contentWrong(); }
                 catch (CryptographicException) { MainWindow.Instance.passwordWrong(); }
@@ -745,9 +740,7 @@ namespace Codify.Model
                 fileDialog.DefaultExt = ".txt";
                 fileDialog.Filter = "All files (*.*)|*.*";
 
-                Nullable<bool> dialogResult = fileDialog.ShowDialog();
-
-                if (dialogResult == true)
+                if (fileDialog.ShowDialog() == true)
                 {
                     MainWindow.Instance.toggleLoadingProgress(true);
                     FileName = fileDialog.FileName;
@@ -791,9 +784,7 @@ namespace Codify.Model
                 fileDialog.DefaultExt = ".crypted";
                 fileDialog.Filter = "All files (*.crypted)|*.crypted";
 
-                Nullable<bool> dialogResult = fileDialog.ShowDialog();
-
-                if (dialogResult == true)
+                if (fileDialog.ShowDialog() == true)
                 {
                     MainWindow.Instance.toggleLoadingProgress(true);
                     FileName = fileDialog.FileName;

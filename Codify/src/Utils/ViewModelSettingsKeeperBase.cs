@@ -64,10 +64,7 @@ namespace Codify.Utils
 
         public String GetPropertyName()
         {
-            StackFrame frame = new StackFrame(2);
-            MethodBase method = frame.GetMethod();
-            String methodName = method.Name;
-            return methodName.Remove(0, 4);
+            return new StackFrame(2).GetMethod().Name.Remove(0, 4);
         }
 
         public object GetSkValue()
